@@ -297,7 +297,7 @@ public class AnimManagerPlayer : MonoBehaviour
 				{
 					case ANIM_IDLE:
 					{
-						if(true == InputManager.InputKeyPressed[(int)InputManager.eInputKey.BUTTON_L])
+						if(true == InputManager.InputKeyPressed[InputManager.WALK_LEFT])
 						{
 							// A walk under idle is cleared so walks do not pile up beneath each
 							// other.
@@ -308,7 +308,7 @@ public class AnimManagerPlayer : MonoBehaviour
 							Push(ANIM_WALK_L);
 							currCollider.ChangeMeasure(Top);
 						}
-						else if(true == InputManager.InputKeyPressed[(int)InputManager.eInputKey.BUTTON_R])
+						else if(true == InputManager.InputKeyPressed[InputManager.WALK_RIGHT])
 						{
 							if(Prev == ANIM_WALK_L || Prev == ANIM_WALK_R)
 							{
@@ -322,7 +322,7 @@ public class AnimManagerPlayer : MonoBehaviour
 					
 					case ANIM_WALK_L:
 					{
-						if(true == InputManager.InputKeyPressed[(int)InputManager.eInputKey.BUTTON_R])
+						if(true == InputManager.InputKeyPressed[InputManager.WALK_RIGHT])
 						{
 							// Turning while walking swaps the top walk for the opposite one
 							// instead of stacking.
@@ -335,7 +335,7 @@ public class AnimManagerPlayer : MonoBehaviour
 					
 					case ANIM_WALK_R:
 					{
-						if(true == InputManager.InputKeyPressed[(int)InputManager.eInputKey.BUTTON_L])
+						if(true == InputManager.InputKeyPressed[InputManager.WALK_LEFT])
 						{
 							Pop();
 							Push(ANIM_WALK_L);

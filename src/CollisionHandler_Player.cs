@@ -12,6 +12,7 @@ public class CollisionHandlerPlayer : CollisionHandler
 	PlayerMotionController playerController;
 	private BoxCollider currCollider;
 	private string	colliderTag;
+	private AchievementManager achievementManager;
 		
 	// Use this for initialization
 	void Start () 
@@ -21,6 +22,13 @@ public class CollisionHandlerPlayer : CollisionHandler
 		currCollider.center = Vector3.zero;
 		
 		playerController = (PlayerMotionController)this.gameObject.GetComponent("PlayerMotionController");
+		
+		// Only scenes with an "AchievementManager" object get the cherry and enemy flags.
+		GameObject achievementManagerRef = GameObject.Find("AchievementManager");
+		if(null != achievementManagerRef)
+		{
+			achievementManager = achievementManagerRef.GetComponent("AchievementManager") as AchievementManager;
+		}
 	}
 	
 	public void OnTriggerEnter(Collider other)
@@ -51,6 +59,10 @@ public class CollisionHandlerPlayer : CollisionHandler
 				
 				pickupCont.OnPickUp();
 				playerController.OnCollideWithPickUp(pickupCont);
+				if(null != achievementManager && PickupController.PickUpType.PICKUP_ESSENTIAL == pickupCont.type)
+				{
+					achievementManager.isCollideWithCherry = true;
+				}
 			}
 		
 			else
@@ -82,6 +94,11 @@ public class CollisionHandlerPlayer : CollisionHandler
 		else if("Enemy" == colliderTag)
 		{
 			playerController.OnCollideWithEnemy(colliderObject);
+			if(null != achievementManager)
+			{
+				achievementManager.isCollideWithEnemy = true;
+				achievementManager.enemyRef = colliderObject;
+			}
 		}
 		
 		else if ("Misc" == colliderTag)

@@ -45,7 +45,7 @@ public class FileHandler : MonoBehaviour
 
 	/// <summary>
 	/// Only an object-typed root is read; unknown keys and any other root type leave the defaults.
-	/// The result is kept only in the local l.
+	/// The result is handed on to StateManagerGame.Initialize when it can be found.
 	/// </summary>
 	private void AccessGameData(JSONObject obj)
 	{
@@ -86,6 +86,12 @@ public class FileHandler : MonoBehaviour
 				{
 					
 				}
+			}
+			GameObject stateSave = GameObject.Find("StateManagerGame");
+			if(null != stateSave)
+			{
+				StateManagerGame stateManager = stateSave.GetComponent("StateManagerGame") as StateManagerGame;
+				stateManager.Initialize(l.lastPlayedStage, l.playerName, l.facebookText, l.twitterText, l.isLite);
 			}
 			break;
 		case JSONObject.Type.STRING :

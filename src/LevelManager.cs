@@ -64,7 +64,7 @@ public class LevelManager : MonoBehaviour
         if (cutsceneHandlerGO != null)
         {
             // A cutscene handler in the scene switches the game into the cutscene state at start.
-            stateManagerGame.PushState(StateManagerGame.GameState.STATE_CUTSCENE);
+            stateManagerGame.PushState(StateManagerGame.STATE_CUTSCENE);
             stateManagerGame.ChangeGameState();
         }
         		
@@ -84,14 +84,14 @@ public class LevelManager : MonoBehaviour
 	void LateUpdate () 
     {
         // Only key presses at the level end or game over screens are forwarded to the GUI manager.
-        if (stateManagerGame.currGameState == StateManagerGame.GameState.STATE_LEVEL_END)
+        if (stateManagerGame.currGameState == StateManagerGame.STATE_LEVEL_END)
         {
             if (Input.anyKeyDown && null != levelGUIManager)
             {
                 levelGUIManager.OnLevelEnd();
             }
         }
-        else if (stateManagerGame.currGameState == StateManagerGame.GameState.STATE_GAME_OVER)
+        else if (stateManagerGame.currGameState == StateManagerGame.STATE_GAME_OVER)
         {
             if (Input.anyKeyDown && null != levelGUIManager)
             {
@@ -182,7 +182,7 @@ public class LevelManager : MonoBehaviour
      */
     public short Register(PickupController.PickUpType type)
     {
-        if (PickupController.PickUpType.PICKUP_NORMAL == type)
+        if (PickupController.PickUpType.PICKUP_ESSENTIAL == type)
         {
             pickupsAvailable++;
             // Keeps pickupsLeft equal to the total while fruits register during Start.
@@ -201,7 +201,7 @@ public class LevelManager : MonoBehaviour
      */ 
     public void OnPickupCollected(PickupController.PickUpType type)
     {
-        if (type == PickupController.PickUpType.PICKUP_NORMAL)
+        if (type == PickupController.PickUpType.PICKUP_ESSENTIAL)
         {
             pickupsLeft--;
             // Fires only on the exact collection that brings the count to zero.
@@ -223,7 +223,7 @@ public class LevelManager : MonoBehaviour
 						PlayAudio(TWO_PEANUT);
 					}
 					
-					stateManagerGame.PushState(StateManagerGame.GameState.STATE_LEVEL_END);
+					stateManagerGame.PushState(StateManagerGame.STATE_LEVEL_END);
 					stateManagerGame.ChangeGameState();
 				}
 				else

@@ -21,7 +21,7 @@ public class LoadScene : MonoBehaviour
         if (stateManagerGameObject != null)
         {
 			stateManagerGame = stateManagerGameObject.GetComponent(STATE_MANAGER_GAME) as StateManagerGame;
-			stateManagerGame.Register(StateManagerGame.GameState.STATE_LEVEL_LOAD, gameObject);
+			stateManagerGame.Register(StateManagerGame.STATE_LEVEL_LOAD, gameObject);
 		}
 	}
 	
@@ -35,7 +35,7 @@ public class LoadScene : MonoBehaviour
     {
         // Pushes the load state and applies it, then pops it so the state stack returns to its
         // previous depth before the scene changes.
-        stateManagerGame.PushState(StateManagerGame.GameState.STATE_LEVEL_LOAD);
+        stateManagerGame.PushState(StateManagerGame.STATE_LEVEL_LOAD);
         stateManagerGame.ChangeGameState();
 
         stateManagerGame.PopState();
@@ -45,7 +45,7 @@ public class LoadScene : MonoBehaviour
 
     public void LoadLevel(int levelToLoad)
     {
-        stateManagerGame.PushState(StateManagerGame.GameState.STATE_LEVEL_LOAD);
+        stateManagerGame.PushState(StateManagerGame.STATE_LEVEL_LOAD);
         stateManagerGame.ChangeGameState();
 
         stateManagerGame.PopState();

@@ -247,7 +247,7 @@ public class PlayerColliderManager : MonoBehaviour {
 		// This field is overwritten on every trigger, so it only ever holds the tag of the latest
 		// hit.
 		colliderTag = colliderObject.tag;
-		if(Tags.platform == colliderTag){
+		if(LevelManager.TAG_PLATFORM == colliderTag){
 			return;
 		}
 
@@ -263,10 +263,10 @@ public class PlayerColliderManager : MonoBehaviour {
 		// leaving the working vectors as they were. The apply step below still runs, so the
 		// colliders are reset to the last pose that matched.
 		switch(animType){
-		// glide_0 to glide_4 read the L tables (entries 1 to 5), and glide_5 to glide_9 read the R
-		// tables in the same order. For example, glide_7 uses entry 3 of the R tables: outer box
+		// ANIM_GLIDE_L_1 to L_5 read the L tables (entries 1 to 5), and ANIM_GLIDE_R_1 to R_5 read
+		// the R tables in the same order. For example, ANIM_GLIDE_R_3 uses entry 3: outer box
 		// 12.47 by 8.6 centred at (1.3, -3.5).
-		case AnimNumbers.glide_0:
+		case AnimManagerPlayer.ANIM_GLIDE_L_1:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_L_1_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_L_1_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_L_1_X_1;		//親Colliderの中心点変更
@@ -278,7 +278,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_L_1_Y_2;
 			break;
 			
-		case AnimNumbers.glide_1:
+		case AnimManagerPlayer.ANIM_GLIDE_L_2:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_L_2_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_L_2_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_L_2_X_1;		//親Colliderの中心点変更
@@ -290,7 +290,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_L_2_Y_2;
 			break;
 			
-		case AnimNumbers.glide_2:
+		case AnimManagerPlayer.ANIM_GLIDE_L_3:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_L_3_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_L_3_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_L_3_X_1;		//親Colliderの中心点変更
@@ -302,7 +302,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_L_3_Y_2;
 			break;
 			
-		case AnimNumbers.glide_3:
+		case AnimManagerPlayer.ANIM_GLIDE_L_4:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_L_4_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_L_4_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_L_4_X_1;		//親Colliderの中心点変更
@@ -314,7 +314,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_L_4_Y_2;
 			break;
 			
-		case AnimNumbers.glide_4:
+		case AnimManagerPlayer.ANIM_GLIDE_L_5:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_L_5_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_L_5_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_L_5_X_1;		//親Colliderの中心点変更
@@ -326,7 +326,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_L_5_Y_2;
 			break;
 			
-		case AnimNumbers.glide_5:
+		case AnimManagerPlayer.ANIM_GLIDE_R_1:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_R_1_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_R_1_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_R_1_X_1;		//親Colliderの中心点変更
@@ -338,7 +338,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_R_1_Y_2;
 			break;
 			
-		case AnimNumbers.glide_6:
+		case AnimManagerPlayer.ANIM_GLIDE_R_2:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_R_2_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_R_2_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_R_2_X_1;		//親Colliderの中心点変更
@@ -350,7 +350,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_R_2_Y_2;
 			break;
 			
-		case AnimNumbers.glide_7:
+		case AnimManagerPlayer.ANIM_GLIDE_R_3:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_R_3_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_R_3_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_R_3_X_1;		//親Colliderの中心点変更
@@ -362,7 +362,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_R_3_Y_2;
 			break;
 			
-		case AnimNumbers.glide_8:
+		case AnimManagerPlayer.ANIM_GLIDE_R_4:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_R_4_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_R_4_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_R_4_X_1;		//親Colliderの中心点変更
@@ -374,7 +374,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_R_4_Y_2;
 			break;
 			
-		case AnimNumbers.glide_9:
+		case AnimManagerPlayer.ANIM_GLIDE_R_5:
 			parentColliderSize.x=PLAYER_GLIDE_SIZE_R_5_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GLIDE_SIZE_R_5_Y_1;
 			parentColliderCenter.x=PLAYER_GLIDE_CENTER_R_5_X_1;		//親Colliderの中心点変更
@@ -386,7 +386,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_GLIDE_CENTER_R_5_Y_2;
 			break;
 			
-		case AnimNumbers.jumpFall_Glide_Left:
+		case AnimManagerPlayer.ANIM_JUMP_GLIDE_L:
 			parentColliderSize.x=PLAYER_JUMP_GLIDE_SIZE_L_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_JUMP_GLIDE_SIZE_L_Y_1;
 			parentColliderCenter.x=PLAYER_JUMP_GLIDE_CENTER_L_X_1;		//親Colliderの中心点変更
@@ -398,7 +398,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_JUMP_GLIDE_CENTER_L_Y_2;
 			break;
 			
-		case AnimNumbers.jumpFall_Glide_Right:
+		case AnimManagerPlayer.ANIM_JUMP_GLIDE_R:
 			parentColliderSize.x=PLAYER_JUMP_GLIDE_SIZE_R_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_JUMP_GLIDE_SIZE_R_Y_1;
 			parentColliderCenter.x=PLAYER_JUMP_GLIDE_CENTER_R_X_1;		//親Colliderの中心点変更
@@ -410,7 +410,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_JUMP_GLIDE_CENTER_R_Y_2;
 			break;
 
-		case AnimNumbers.pound_Attack_Left:
+		case AnimManagerPlayer.ANIM_POUND_L:
 			parentColliderSize.x=PLAYER_POUND_SIZE_L_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_POUND_SIZE_L_Y_1;
 			parentColliderCenter.x=PLAYER_POUND_CENTER_L_X_1;		//親Colliderの中心点変更
@@ -422,7 +422,7 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_POUND_CENTER_L_Y_2;         
 			break;
 
-		case AnimNumbers.pound_Attack_Right:
+		case AnimManagerPlayer.ANIM_POUND_R:
 			parentColliderSize.x=PLAYER_POUND_SIZE_R_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_POUND_SIZE_R_Y_1;
 			// PLAYER_POUND_CENTER_R_X_1 is likewise still 0 here, while the left pound box sits at
@@ -436,11 +436,11 @@ public class PlayerColliderManager : MonoBehaviour {
 			childColliderCenter.y=PLAYER_POUND_CENTER_R_Y_2;         
 			break;
 			
-		// The standing, walking and pound_Wait poses share one shape: an 8.5 by 13.16 outer box
+		// The idle and both walking poses share one shape: an 8.5 by 13.16 outer box
 		// and a 7.49 by 2.95 inner box centred 10.33 below the origin.
-		case AnimNumbers.ground_Normal:
-		case AnimNumbers.ground_Walk:
-		case AnimNumbers.pound_Wait:
+		case AnimManagerPlayer.ANIM_IDLE:
+		case AnimManagerPlayer.ANIM_WALK_R:
+		case AnimManagerPlayer.ANIM_WALK_L:
 			parentColliderSize.x=PLAYER_GROUND_SIZE_X_1;			//親Colliderのサイズ変更
 			parentColliderSize.y=PLAYER_GROUND_SIZE_Y_1;
 			// PLAYER_GROUND_CENTER_X_1 keeps its initial value of 0 throughout the shown code, so

@@ -181,7 +181,7 @@ public class PlayerMotionController : MonoBehaviour {
 		if (platformRef != null) {
 			
 			intiPlatform = platformRef;
-			animManager.Init(CarmellaGlideState.IDLE); // Starts the first state of the animation
+			animManager.Init(AnimManagerPlayer.ANIM_IDLE); // Starts the first state of the animation
 			
 			// Define the position and the width/2 of the platform
 			platWidthHalf = ((PlatformMotion) platformRef.GetComponent("PlatformMotion")).width * .5f;
@@ -196,10 +196,10 @@ public class PlayerMotionController : MonoBehaviour {
 			
 			// Used to move a small instance over the platform
 			initPosition = currPosition;
-			animManager.InitGlide(CarmellaGlideState.GLIDE1);
+			animManager.InitGlide(AnimManagerPlayer.ANIM_GLIDE_R_1);
 			
 		} else {
-			animManager.Init(CarmellaGlideState.GLIDE1);
+			animManager.Init(AnimManagerPlayer.ANIM_GLIDE_R_1);
 			
 		}
 		
@@ -239,20 +239,20 @@ public class PlayerMotionController : MonoBehaviour {
 					targetVelocity.x = targetVelocity.x * -1;
 				}
 			
-			if(!disablePound && InputManager.InputKeyPressed[InputManager.invPound]) {
+			if(!disablePound && InputManager.InputKeyPressed[InputManager.POUND]) {
 				ChangeState(StatePlayer.POUND);
 			}
 		} 
 		// Idle and walk state
 		else if (currState == StatePlayer.IDLE || currState == StatePlayer.WALK) {
-			if(InputManager.InputKeyPressed[InputManager.invJump]) {
+			if(InputManager.InputKeyPressed[InputManager.GLIDE]) {
 				ChangeState(StatePlayer.JUMP);
 			}
 			else 
 			{
 				if(currState == StatePlayer.IDLE)
 				{
-					if(InputManager.InputKeyPressed[InputManager.invLeft] || InputManager.InputKeyPressed[InputManager.invRight])
+					if(InputManager.InputKeyPressed[InputManager.WALK_LEFT] || InputManager.InputKeyPressed[InputManager.WALK_RIGHT])
 					{
 						ChangeState(StatePlayer.WALK);
 					}
@@ -260,7 +260,7 @@ public class PlayerMotionController : MonoBehaviour {
 				else if(currState == StatePlayer.WALK)
 				{
 					// Move left
-					if(InputManager.InputKeyPressed[InputManager.invLeft])
+					if(InputManager.InputKeyPressed[InputManager.WALK_LEFT])
 					{
 						ChangeState(StatePlayer.WALK);
 						
@@ -284,7 +284,7 @@ public class PlayerMotionController : MonoBehaviour {
 
 					}
 					
-					if(InputManager.InputKeyPressed[InputManager.invRight])
+					if(InputManager.InputKeyPressed[InputManager.WALK_RIGHT])
 					{
 						ChangeState(StatePlayer.WALK);
 						targetVelocity.y = 0f;
@@ -304,7 +304,7 @@ public class PlayerMotionController : MonoBehaviour {
 					}
 					
 					// Stand still if no input is being pressed
-					if(!InputManager.InputKeyPressed[InputManager.invRight] && !InputManager.InputKeyPressed[InputManager.invLeft])
+					if(!InputManager.InputKeyPressed[InputManager.WALK_RIGHT] && !InputManager.InputKeyPressed[InputManager.WALK_LEFT])
 					{
 						ChangeState(StatePlayer.IDLE);
 						
@@ -316,7 +316,7 @@ public class PlayerMotionController : MonoBehaviour {
 			}
 
 		} else if (currState == StatePlayer.POUND) {
-			if(!InputManager.InputKeyPressed[InputManager.invPound]) {
+			if(!InputManager.InputKeyPressed[InputManager.POUND]) {
 				ChangeState(StatePlayer.GLIDE);
 			}
 		} else if (currState == StatePlayer.JUMP) {
@@ -870,7 +870,7 @@ public class PlayerMotionController : MonoBehaviour {
 		
 			platformRef = intiPlatform;
 			if (platformRef != null) {
-				animManager.Init(CarmellaGlideState.IDLE); // Starts the first state of the animation
+				animManager.Init(AnimManagerPlayer.ANIM_IDLE); // Starts the first state of the animation
 				
 				// Define the position and the width/2 of the platform
 				platWidthHalf = ((PlatformMotion) platformRef.GetComponent("PlatformMotion")).width * .5f;
@@ -884,7 +884,7 @@ public class PlayerMotionController : MonoBehaviour {
 				OnCollideWithPlatform(platformRef);
 				
 				// Used to move a small instance over the platform
-				animManager.InitGlide(CarmellaGlideState.GLIDE1);
+				animManager.InitGlide(AnimManagerPlayer.ANIM_GLIDE_R_1);
 			}
 			
 			// The saved start position overrides any position the platform snapping set just
@@ -907,8 +907,8 @@ public class PlayerMotionController : MonoBehaviour {
 	{
 		// Faking a jump key press and clearing pound keeps the next Update from reading stale
 		// input and leaving JUMP for POUND.
-		InputManager.InputKeyPressed[InputManager.invJump] = true;
-		InputManager.InputKeyPressed[InputManager.invPound] = false;
+		InputManager.InputKeyPressed[InputManager.GLIDE] = true;
+		InputManager.InputKeyPressed[InputManager.POUND] = false;
 		ChangeState(StatePlayer.JUMP);
 	}
 	

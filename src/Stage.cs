@@ -15,7 +15,7 @@ public class Stage : ScriptableObject
 	
 	public void StoreStageData(bool isUnlocked, int noOfOptionalFruitsCollected, string ButtonId)
 	{
-		Stage currStage = new Stage();
+		Stage currStage = this;
 		
 		currStage.isStageUnlocked = isUnlocked;
 		currStage.stageButtonId = ButtonId;

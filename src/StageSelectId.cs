@@ -140,9 +140,9 @@ public class StageSelectId : MonoBehaviour {
 			// Lock or Unlock the stage based on condition
 			if(false == isUnlocked) {
 				stageLock.SetActiveRecursively(true);
-				uiButton.soundOnClick = stageOpen;
-			} else {
 				uiButton.soundOnClick = stageLocked;
+			} else {
+				uiButton.soundOnClick = stageOpen;
 				stageLock.SetActiveRecursively(false);
 			}
 		}		
