@@ -406,7 +406,7 @@ public class ButtonManager : MonoBehaviour {
 	void DecreaseS() {
 		// Stops lowering once the value reaches 0.2; rounding removes float drift, e.g. 0.3 - 0.1
 		// gives 0.2 rather than 0.19999.
-		if (stateManager.SENSITIVITY > 0.2) {
+		if (stateManager.SENSITIVITY > 0.2f) {
 			stateManager.SENSITIVITY -= 0.1f;
 			stateManager.SENSITIVITY = (float)System.Math.Round(stateManager.SENSITIVITY,1);
 		}

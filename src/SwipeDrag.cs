@@ -66,6 +66,13 @@ public class SwipeDrag : MonoBehaviour
 					info.swipeComplete = false;
 				}
 				
+				// Outside level select the start point follows the finger, so the cutscene's last
+				// swipe (still down, or ending) does not count again once the levels show
+				if(stateManagerGame.currGameState != StateManagerGame.STATE_LEVEL_SELECT)
+				{
+					info.touchPosition = t.position;
+				}
+				
 				// Vertical drift beyond the variance resets the start point, so mostly vertical
 				// drags never count as swipes
 				if(t.position.y > (info.touchPosition.y + SWIPE_VARIANCE) || t.position.y < (info.touchPosition.y - SWIPE_VARIANCE))

@@ -11,7 +11,9 @@ public class BootTests : Host
 		Engine.Step();
 		Assert.NotNull(GameObject.Find("SplashScreen(Clone)"));
 		Assert.Null(GameObject.Find("UIManager"));
-		Run(120);
+		Run(55);
+		Assert.NotNull(GameObject.Find("SplashScreen(Clone)"));
+		Run(10);
 		Assert.Null(GameObject.Find("SplashScreen(Clone)"));
 		Assert.NotNull(GameObject.Find("UIManager"));
 		Assert.Null(GameObject.Find("Factory"));

@@ -19,6 +19,7 @@ public abstract class Host : IDisposable
 		DebugStreamer.message = "";
 		folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "Data"));
+		Directory.CreateDirectory(Path.Combine(folder, "Persistent", "Data"));
 		Application.dataPath = folder + "/Data";
 		Application.persistentDataPath = folder + "/Persistent/Data";
 	}
