@@ -110,7 +110,7 @@ public class LevelDataHandler : MonoBehaviour
 			
 			fileName = "testFile";
 			// The save name here must match the name ExtractData loads.
-			fileHandler.saveGameData(levelDataList, null, fileName, 1.0f, 0);
+			fileHandler.saveGameData(levelDataList, null, fileName, stateManagerGame.GetSliderValue(), 0);
 		}
 	}
 

@@ -14,14 +14,23 @@ public abstract class Host : IDisposable
 	protected Host()
 	{
 		Engine.Reset();
-		StateManagerGame.totalGoldenFruitsCollected = 0;
-		AdvertisementManager.IsAdvVisible = false;
-		DebugStreamer.message = "";
 		folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(folder, "Data"));
 		Directory.CreateDirectory(Path.Combine(folder, "Persistent", "Data"));
+		Restart();
+	}
+
+	/// <summary>The game started again: a fresh engine and statics, the same platform and save folder.</summary>
+	protected void Restart()
+	{
+		RuntimePlatform platform = Application.platform;
+		Engine.Reset();
+		Application.platform = platform;
 		Application.dataPath = folder + "/Data";
 		Application.persistentDataPath = folder + "/Persistent/Data";
+		StateManagerGame.totalGoldenFruitsCollected = 0;
+		AdvertisementManager.IsAdvVisible = false;
+		DebugStreamer.message = "";
 	}
 
 	public void Dispose()

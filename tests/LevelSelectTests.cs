@@ -238,6 +238,7 @@ public class LevelSelectTests : Host
 		string save = File.ReadAllText(SaveFile);
 		Assert.Contains("{\"id\":\"1\",\"fruitsPicked\":0,\"isUnlocked\":true,", save);
 		Assert.Contains("{\"id\":\"Stage_3_10\",\"fruitsPicked\":0,\"isUnlocked\":false,", save);
+		Assert.Contains("\"Sensitiveness\":0.5,", save);
 		Assert.True(Get<StageSelectId>("Stage2").stageLock.active);
 		NoScriptErrors();
 	}

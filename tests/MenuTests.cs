@@ -16,12 +16,7 @@ public class MenuTests : Host
 	// A fresh engine with the same platform and save folder: the game started again.
 	void Reboot()
 	{
-		RuntimePlatform platform = Application.platform;
-		Engine.Reset();
-		Application.platform = platform;
-		Application.dataPath = folder + "/Data";
-		Application.persistentDataPath = folder + "/Persistent/Data";
-		StateManagerGame.totalGoldenFruitsCollected = 0;
+		Restart();
 		Boot();
 	}
 

@@ -14,7 +14,7 @@ public class PlayTests : StageHost
 	void Shape(float outer, float inner)
 	{
 		Assert.Equal(outer, player.GetComponent<BoxCollider>().size.x, 3);
-		Assert.Equal(inner, player.transform.GetChild(0).GetComponent<BoxCollider>().size.x, 3);
+		Assert.Equal(inner, Get<BoxCollider>("PlayerPartialCollider").size.x, 3);
 	}
 
 	[Fact]

@@ -71,11 +71,7 @@ public class ServicesTests : StageHost
 		Assert.False(AdvertisementManager.IsAdvVisible);
 		string activity = AndroidJNI.ClassesFound.First(c => c != "com/unity3d/player/UnityPlayer");
 
-		string data = Application.dataPath, persistent = Application.persistentDataPath;
-		Engine.Reset();
-		Application.dataPath = data;
-		Application.persistentDataPath = persistent;
-		Application.platform = RuntimePlatform.Android;
+		Restart();
 		AndroidJNI.ActivityClass = activity;
 		var calls = AndroidJNI.MethodsCalled;
 		var seen = new System.Collections.Generic.List<string>();

@@ -143,7 +143,7 @@ public static class StageScene
 		GameObject player = Thing("Player", "Player", at.x, at.y + 4 * 0.6f + 6.5f, 8.5f, 13.16f);
 		GameObject part = new GameObject("PlayerPartialCollider");
 		part.transform.parent = player.transform;
-		part.transform.localPosition = Vector3.zero;
+		part.transform.position = player.transform.position;
 		part.AddComponent<BoxCollider>();
 		part.AddComponent<PlayerColliderManager>();
 

@@ -54,7 +54,11 @@ public class PackedSprite : MonoBehaviour
 		PlayAnim(index);
 	}
 
-	public void DoAnim(string animName) { DoAnim(IndexOf(animName)); }
+	public void DoAnim(string animName)
+	{
+		for (int i = 0; i < animations.Length; i++)
+			if (null != animations[i] && animations[i].name == animName) DoAnim(i);
+	}
 
 	public void PlayAnim(int index)
 	{
@@ -64,8 +68,6 @@ public class PackedSprite : MonoBehaviour
 		endsAt = Time.time + (null == anim ? 0f : anim.length);
 	}
 
-	public void PlayAnim(string animName) { PlayAnim(IndexOf(animName)); }
-
 	public void StopAnim() { playing = false; }
 
 	public bool IsAnimating()
@@ -73,13 +75,6 @@ public class PackedSprite : MonoBehaviour
 		if (!playing) return false;
 		Animation anim = current >= 0 && current < animations.Length ? animations[current] : null;
 		return (null != anim && anim.loops) || Time.time < endsAt;
-	}
-
-	int IndexOf(string animName)
-	{
-		for (int i = 0; i < animations.Length; i++)
-			if (null != animations[i] && animations[i].name == animName) return i;
-		return -1;
 	}
 }
 

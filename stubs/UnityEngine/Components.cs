@@ -6,31 +6,23 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
+		public Vector3 size = new Vector3(1, 1, 1);
 
-		// The world box: position + center, with size (x and y only).
-		public Bounds bounds { get { return new Bounds(transform.position + center, size); } }
-
+		// The world box, position + center with size, overlapping in x and y.
 		internal bool Overlaps(BoxCollider other)
 		{
-			Bounds a = bounds, b = other.bounds;
-			return Mathf.Abs(a.center.x - b.center.x) < (a.size.x + b.size.x) * 0.5f
-				&& Mathf.Abs(a.center.y - b.center.y) < (a.size.y + b.size.y) * 0.5f;
+			Vector3 a = transform.position + center, b = other.transform.position + other.center;
+			return Mathf.Abs(a.x - b.x) < (size.x + other.size.x) * 0.5f
+				&& Mathf.Abs(a.y - b.y) < (size.y + other.size.y) * 0.5f;
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity = true;
-	}
+	public class Rigidbody : Component { }
 
 	public class Renderer : Component
 	{

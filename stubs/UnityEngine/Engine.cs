@@ -199,8 +199,8 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(target, args);
-				if (result is IEnumerator && name != "StartCoroutine" && m.ReturnType == typeof(IEnumerator) && IsMessage(name))
-					StartCoroutine(target, (IEnumerator)result, name);
+				// A Start written as a coroutine runs as one.
+				if (result is IEnumerator && name == "Start") StartCoroutine(target, (IEnumerator)result);
 				return result;
 			}
 			catch (TargetInvocationException e)
@@ -211,8 +211,6 @@ namespace UnityEngine
 			}
 		}
 
-		static bool IsMessage(string name) { return name == "Start" || name == "OnLevelWasLoaded"; }
-
 		internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue)
 		{
 			foreach (Component c in go.components.ToArray())
@@ -222,9 +220,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			if (null != routine && Advance(co)) coroutines.Add(co);
 			return co;
 		}
@@ -254,11 +252,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
-		{
-			coroutines.RemoveAll(co => co.owner == owner && (null == methodName || co.methodName == methodName));
-		}
-
 		internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay, float rate)
 		{
 			invokes.Add(new InvokeEntry { owner = owner, methodName = methodName, nextTime = Time.time + delay, rate = rate });
@@ -266,7 +259,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string methodName)
 		{
-			invokes.RemoveAll(i => i.owner == owner && (null == methodName || i.methodName == methodName));
+			invokes.RemoveAll(i => i.owner == owner && i.methodName == methodName);
 		}
 
 		static void RunInvokes()
@@ -405,7 +398,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
 			copy.active = source.active;
-			copy.layer = source.layer;
 			map[source] = copy;
 			foreach (Component c in source.components)
 			{

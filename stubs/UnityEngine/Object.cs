@@ -42,9 +42,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		// The object's own flag: Find, FindWithTag and the frame step see active objects only.
 		public bool active = true;
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -60,7 +58,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent(typeof(AudioSource)) as AudioSource; } }
 		public GUIText guiText { get { return GetComponent(typeof(GUIText)) as GUIText; } }
 		public ParticleEmitter particleEmitter { get { return GetComponent(typeof(ParticleEmitter)) as ParticleEmitter; } }
-		public Camera camera { get { return GetComponent(typeof(Camera)) as Camera; } }
 
 		public Component GetComponent(Type type)
 		{
@@ -174,7 +171,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal float resumeAt;
 	}
 
@@ -195,28 +191,19 @@ namespace UnityEngine
 		// fields only; a new instance keeps its own initial values for the rest.
 		internal override Component CopyFor(GameObject target) { return (Component)Activator.CreateInstance(GetType(), true); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, null, false), methodName); }
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+		public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, null, false)); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object { }
-
-	public enum Space { World, Self }
 
 	public class Transform : Component
 	{
 		Vector3 localPos = Vector3.zero;
 		Quaternion localRot = Quaternion.identity;
-		Vector3 localScl = Vector3.one;
+		Vector3 localScl = new Vector3(1, 1, 1);
 		Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 
@@ -235,15 +222,12 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root { get { return null == (object)parentTransform ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		internal Transform root { get { return null == (object)parentTransform ? this : parentTransform.root; } }
 
-		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
-		public Vector3 lossyScale
+		Vector3 lossyScale
 		{
 			get { return null == (object)parentTransform ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
 		}
@@ -260,10 +244,9 @@ namespace UnityEngine
 			set { localRot = null == (object)parentTransform ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+		Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
-		public Vector3 InverseTransformPoint(Vector3 point)
+		Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 local = Quaternion.Inverse(rotation) * (point - position);
 			Vector3 scale = lossyScale;
@@ -271,10 +254,9 @@ namespace UnityEngine
 		}
 
 		// Moves along the object's own rotated axes.
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(translation) : translation; }
+		public void Translate(Vector3 translation) { position += rotation * translation; }
 		// Moves along relativeTo's axes (world axes when it is null).
-		public void Translate(Vector3 translation, Transform relativeTo) { position += null == relativeTo ? translation : relativeTo.TransformDirection(translation); }
+		public void Translate(Vector3 translation, Transform relativeTo) { position += null == relativeTo ? translation : relativeTo.rotation * translation; }
 
 		internal override Component CopyFor(GameObject target) { return target.transform; }
 
