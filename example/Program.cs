@@ -12,7 +12,11 @@ public static class Program
 		Engine.Step();
 		for (int i = 0; i < 600 && null != GameObject.Find("SplashScreen(Clone)"); i++) Engine.Step();
 		StateManagerGame state = GameObject.Find("StateManagerGame").GetComponent<StateManagerGame>();
-		Console.WriteLine("Boot done: state " + state.currGameState + ", save file " + (state.isSaveFilePresent ? "loaded" : "missing") + ", UIManager " + (null != GameObject.Find("UIManager") ? "active" : "hidden"));
+		int managers = 0;
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged"))
+			if (go.name == "StateManagerGame" || go.name == "LevelDataHandler") managers++;
+		Console.WriteLine("Boot done: " + managers + " managers (StateManagerGame, LevelDataHandler), save file " + (state.isSaveFilePresent ? "loaded" : "missing")
+			+ ", splash " + (null == GameObject.Find("SplashScreen(Clone)") ? "removed" : "still shown") + ", state " + state.currGameState);
 		return 0;
 	}
 }
