@@ -63,7 +63,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public int fontSize;
-		public Font font;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Vector2 pixelOffset;
@@ -79,7 +78,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Collider collider;
 	}
 
 	public class Camera : Behaviour
