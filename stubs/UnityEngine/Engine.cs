@@ -15,7 +15,6 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static long order;
 		static string pendingLoad;
 		static int loadedToAnnounce = -1;
 
@@ -124,7 +123,6 @@ namespace UnityEngine
 		internal static Component Attach(GameObject go, Component c)
 		{
 			c.owner = go;
-			c.order = ++order;
 			go.components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (null != mb) behaviours.Add(mb);

@@ -130,7 +130,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject owner;
-		internal long order;
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
