@@ -48,6 +48,15 @@ public static class BootScene
 		return go;
 	}
 
+	/// <summary>The save, button and scene-load objects every menu scene holds.</summary>
+	public static void Managers()
+	{
+		new GameObject("FileHandler").AddComponent<FileHandler>();
+		new GameObject("GameSave").AddComponent<SaveXml>();
+		new GameObject("ButtonManager").AddComponent<ButtonManager>();
+		new GameObject("LevelManager").AddComponent<LoadScene>();
+	}
+
 	public static void Build()
 	{
 		GameObject stateManager = Prefab("StateManagerGame");
@@ -62,10 +71,7 @@ public static class BootScene
 		factory.stateManagerGamePrefab = stateManager;
 		factory.levelDataHandlerPrefab = levelDataHandler;
 
-		new GameObject("FileHandler").AddComponent<FileHandler>();
-		new GameObject("GameSave").AddComponent<SaveXml>();
-		new GameObject("ButtonManager").AddComponent<ButtonManager>();
-		new GameObject("LevelManager").AddComponent<LoadScene>();
+		Managers();
 		new GameObject("UIManager");
 		GameObject score = new GameObject("Score");
 		score.AddComponent<GUIText>();

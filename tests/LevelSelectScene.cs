@@ -22,10 +22,7 @@ public static class LevelSelectScene
 
 	public static void Build()
 	{
-		new GameObject("FileHandler").AddComponent<FileHandler>();
-		new GameObject("GameSave").AddComponent<SaveXml>();
-		new GameObject("ButtonManager").AddComponent<ButtonManager>();
-		new GameObject("LevelManager").AddComponent<LoadScene>();
+		BootScene.Managers();
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
