@@ -132,9 +132,12 @@ public class PlayTests : StageHost
 	[Fact]
 	public void Job18_PlayerCollectsBouncesLandsPoundsBoxAndEnemyAndDiesOnContact()
 	{
-		GameObject cherry = null, golden = null, spring = null, box = null, mushroom = null;
+		GameObject underFeet = null, cherry = null, golden = null, spring = null, box = null, mushroom = null;
 		Play("Stage_1_1", () =>
 		{
+			// Only the inner box meets these two: the fruit under the feet and a thin platform on the way down.
+			underFeet = StageScene.Pickup(-55, 46, false);
+			StageScene.Platform(33, 13.5f, 2);
 			cherry = StageScene.Pickup(-30, 79, false);
 			golden = StageScene.Pickup(0, 78, true);
 			StageScene.Pickup(0, -200, false);
@@ -142,9 +145,10 @@ public class PlayTests : StageHost
 			StageScene.Platform(20, 0, 40);
 			box = StageScene.Box(-25, -10, Engine.Prefab(StageScene.Pickup(0, 0, true)));
 			mushroom = StageScene.Enemy("Mushroom", -85, -20);
-			StageScene.Enemy("Snake", -15, 3, StageScene.Platform(-15, 0, 10));
+			StageScene.Enemy("Snake", -12, 3, StageScene.Platform(-12, 0, 10));
 		});
 		LevelManager level = Get<LevelManager>("LevelManager");
+		Assert.False(underFeet.active);
 
 		// The jump's arc takes both fruits, bounces on the spring, turns at the edge and lands.
 		Key(KeyCode.Space, true, 3);
@@ -157,6 +161,7 @@ public class PlayTests : StageHost
 		Assert.Equal("SpringJump", player.audio.clip.name);
 		Assert.True(spring.GetComponent<PackedSprite>().IsAnimating());
 		Until(() => motion.CurrState == S.IDLE);
+		// PlayerColliderManager dropped the thin platform; the player stands on the lower one.
 		Assert.Equal(8.9f, At.y, 3);
 
 		// Pounding breaks the box, which gives its fruit; the player springs up from it.
@@ -192,7 +197,7 @@ public class PlayTests : StageHost
 			crow = StageScene.Enemy("Crow", -85, 0);
 			snake = StageScene.Enemy("Snake", 40, -37, StageScene.Platform(40, -40, 30));
 			mushroom = StageScene.Enemy("Mushroom", -30, 30);
-			StageScene.Platform(40, 45, 30);
+			StageScene.Platform(40, 53, 30);
 			across = StageScene.Platform(-30, -80, 20, PlatformMotion.MotionType.Horizontal);
 			up = StageScene.Platform(60, -90, 20, PlatformMotion.MotionType.Vertical);
 		});

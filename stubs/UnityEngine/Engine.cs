@@ -273,8 +273,16 @@ namespace UnityEngine
 
 		static GameObject Root(GameObject go) { return go.transform.root.gameObject; }
 
-		// Two box colliders (x and y only) overlapping, at least one on an object with a
-		// Rigidbody, not in one hierarchy: OnTriggerEnter on the first step, OnTriggerStay after.
+		// A collider belongs to the Rigidbody on its own object or, failing that, its nearest parent's.
+		static bool HasBody(Collider c)
+		{
+			for (Transform t = c.owner.transform; null != (object)t; t = t.parent)
+				if (null != t.gameObject.rigidbody) return true;
+			return false;
+		}
+
+		// Two box colliders (x and y only) overlapping, at least one belonging to a Rigidbody,
+		// not in one hierarchy: OnTriggerEnter on the first step, OnTriggerStay after.
 		static void Triggers()
 		{
 			List<BoxCollider> boxes = new List<BoxCollider>();
@@ -294,7 +302,7 @@ namespace UnityEngine
 				{
 					BoxCollider a = boxes[i], b = boxes[j];
 					if (!Alive(a) || !Alive(b)) continue;
-					if (null == a.owner.rigidbody && null == b.owner.rigidbody) continue;
+					if (!HasBody(a) && !HasBody(b)) continue;
 					if (Root(a.owner) == Root(b.owner) || !a.Overlaps(b)) continue;
 					Tuple<Collider, Collider> pair = Tuple.Create<Collider, Collider>(a, b);
 					now.Add(pair);
