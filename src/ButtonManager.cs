@@ -59,9 +59,8 @@ public class ButtonManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Application.platform == RuntimePlatform.Android) {
-			// GetKey holds true on every frame the key is down, so one long press can act more
-			// than once.
-			if (Input.GetKey(KeyCode.Escape)) {
+			// GetKeyDown is true only on the frame the key goes down, so a long press acts once.
+			if (Input.GetKeyDown(KeyCode.Escape)) {
 				
 				GameObject stateRef = GameObject.Find("StateManagerGame");
 				if (null != stateRef) {
@@ -299,6 +298,7 @@ public class ButtonManager : MonoBehaviour {
 			
 			MainMenuManager mainMenuManager = mainMenuRef.GetComponent("MainMenuManager") as MainMenuManager;
 			mainMenuManager.OnOptions();
+			isResetConfirmDialog = false;
 		}
 	}
 	
@@ -385,8 +385,9 @@ public class ButtonManager : MonoBehaviour {
 			CutsceneHandler cutsceneHandler = cutsceneHandlerControlObject.GetComponent("CutsceneHandler") 
 			as CutsceneHandler;
 		
-				
-			cutsceneHandler.prevPage = true;
+			// Page 0 has no previous page.
+			if (0 != cutsceneHandler.pageNumber)
+				cutsceneHandler.prevPage = true;
 		}
 	}
 	

@@ -202,7 +202,7 @@ public class CutsceneHandler : MonoBehaviour {
 			if (targetX + 5.0f < 188) {
 				for(int i = 0; i < cutScenes.Length; i++) {
 					changeX = (velocity * Time.deltaTime);
-					changeX.x -= 0.5f;
+					changeX.x += 0.5f;
 					cutScenes[i].transform.Translate(changeX);
 				}
 				targetX += changeX.x;
@@ -251,12 +251,13 @@ public class CutsceneHandler : MonoBehaviour {
 		 }
 		 else {
 			
-			// After playCutscene is cleared, the pages are destroyed, the cutscene state is popped
-			// if current, and the component removes itself.
+			// After playCutscene is cleared, the pages and the swipe prompt are destroyed, the
+			// cutscene state is popped if current, and the component removes itself.
 			if (null != cutScenes) {
 				foreach(GameObject gameObject in cutScenes)
 					Destroy(gameObject);
 				cutScenes = null;
+				Destroy(propmter);
 				
 				if (stateManagerGame.currGameState == "STATE_CUTSCENE")
 					stateManagerGame.PopState();

@@ -29,8 +29,8 @@ public class LevelSelectId : MonoBehaviour {
 	
 	// Declaring Locals	
 	private bool startTimer;
-	private int startTime;
-	private int restSeconds;
+	private float startTime;
+	private float restSeconds;
 	private int countDownTime = 1;
 	private bool isAnimating;
 	
@@ -110,9 +110,8 @@ public class LevelSelectId : MonoBehaviour {
 		}
 		
 		if(startTimer) {
-			// Whole-second countdown. With Time.time at 12.4 and a one-second countdown, startTime
-			// is 13, and emission stops once Time.time rounds to 13 or more.
-			restSeconds = startTime - Convert.ToInt32(Time.time);
+			// One-second countdown: with Time.time at 12.4, emission stops once Time.time reaches 13.4.
+			restSeconds = startTime - Time.time;
 			if(restSeconds <= 0) {
 				emitter.particleEmitter.emit = false;
 				startTimer = false;
@@ -178,7 +177,7 @@ public class LevelSelectId : MonoBehaviour {
 			emitter.particleEmitter.emit = true;
 			// Fixed world position for the unlock burst, whatever the position of this button.
 			emitter.transform.position = new Vector3(0.0f, 6.6f, -2.0f);
-			startTime = Convert.ToInt32(Time.time) + countDownTime;
+			startTime = Time.time + countDownTime;
 			startTimer = true;
 		}
 		

@@ -288,8 +288,7 @@ public class MainMenuManager : MonoBehaviour
         sliderText.SetActiveRecursively(false);
         changeControlScheme.SetActiveRecursively(false);
         backButton.SetActiveRecursively(false);
-        // Throws if "ResetGame" is inactive or missing. Note that OnTutorials looks for "Reset
-        // Game" with a space.
+        // Throws if "ResetGame" is inactive or missing.
         GameObject.Find("ResetGame").SetActiveRecursively(false);
 
         if (null != GameObject.Find("Tutorials"))
@@ -364,9 +363,9 @@ public class MainMenuManager : MonoBehaviour
             // to "TutorialSelect".
             backScript.methodToInvoke = "BackToOptionsMenu";
 			
-			if (null != GameObject.Find("Reset Game"))
+			if (null != GameObject.Find("ResetGame"))
             {
-                GameObject.Find("Reset Game").SetActiveRecursively(false);
+                GameObject.Find("ResetGame").SetActiveRecursively(false);
             }
 			
 			if (null != GameObject.Find("Tutorials"))

@@ -118,6 +118,7 @@ public class StageSelectId : MonoBehaviour {
 			if(restSeconds <= 0) {
 				emitter.particleEmitter.emit = false;
 				isUnlocked = true;
+				startTimer = false;
 				startFeedBack();
 			}
 		}
@@ -196,6 +197,11 @@ public class StageSelectId : MonoBehaviour {
 			goldenFruitsPicked = fruitStatus;
 			isUnlocked = lockStatus;
 			isCompleted = completionStatus;
+			CheckFruits();
+			if(null != stageLock) {
+				stageLock.SetActiveRecursively(!isUnlocked);
+				uiButton.soundOnClick = isUnlocked ? stageOpen : stageLocked;
+			}
 		}
 	}
 	

@@ -120,12 +120,21 @@ public class LevelSelectTests : Host
 		Assert.Equal(StateManagerGame.STATE_CUTSCENE, State.currGameState);
 		CutsceneHandler cutscene = Get<CutsceneHandler>("CutsceneHandler");
 		GameObject[] pages = cutscene.cutScenes;
+		GameObject prompt = Find("SwipePrompt(Clone)");
 		Assert.True(pages[0].active && pages[1].active);
 		Swipe(-100);
 		Assert.Equal(1, cutscene.pageNumber);
 		Assert.Equal(0f, pages[1].transform.position.x);
+		// Back at the default speed, where a step moves the pages less than half a unit.
+		cutscene.maxSpeed = 15f;
+		Swipe(100);
+		Run(800);
+		Assert.Equal(0, cutscene.pageNumber);
+		Assert.Equal(0f, pages[0].transform.position.x);
+		cutscene.maxSpeed = 300f;
 		Swipe(-100);
-		Assert.True(null == pages[0] && null == pages[1]);
+		Swipe(-100);
+		Assert.True(null == pages[0] && null == pages[1] && null == prompt);
 		Assert.True(null == cutscene);
 		Assert.Equal(StateManagerGame.STATE_LEVEL_SELECT, State.currGameState);
 		Assert.Equal(1, Focus);
@@ -151,6 +160,11 @@ public class LevelSelectTests : Host
 		Assert.False(stages[2].goldenFruitFeedback.active);
 		Assert.False(stages[1].stageLock.active);
 		Assert.True(stages[2].stageLock.active);
+		// New values for a shown button change its ring and lock.
+		stages[2].Initialize("Stage_1_3", true, true, 2);
+		Engine.Step();
+		Assert.Equal(1, stages[2].goldenFruitFeedback.GetComponent<PackedSprite>().CurAnimIndex);
+		Assert.False(stages[2].stageLock.active);
 		Press("BackButton");
 		Assert.Equal(StateManagerGame.STATE_LEVEL_SELECT, State.currGameState);
 		Find("LevelSelectButton_1");
@@ -222,8 +236,8 @@ public class LevelSelectTests : Host
 	{
 		Enter(-1);
 		CutsceneHandler cutscene = Get<CutsceneHandler>("CutsceneHandler");
-		string[] buttons = { "NextPageButton", "PrevPageButton", "NextPageButton" };
-		int[] pages = { 1, 0, 1 };
+		string[] buttons = { "PrevPageButton", "NextPageButton", "PrevPageButton", "NextPageButton" };
+		int[] pages = { 0, 1, 0, 1 };
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			Press(buttons[i]);

@@ -43,10 +43,11 @@ public class MenuTests : Host
 		Run(1);
 	}
 
+	// The back key held for a few frames, as a press lasts.
 	static void Escape()
 	{
 		Input.SetKey(KeyCode.Escape, true);
-		Engine.Step();
+		Run(3);
 		Input.SetKey(KeyCode.Escape, false);
 		Run(1);
 	}
@@ -205,6 +206,7 @@ public class MenuTests : Host
 	[Fact]
 	public void Job6_ResetDeletesSaveAndClearsProgress()
 	{
+		Application.platform = RuntimePlatform.Android;
 		SaveAndReboot("Stage_1_2", 0.5f, 12);
 		Press("OptionsButton");
 		Press("ResetGame");
@@ -221,8 +223,9 @@ public class MenuTests : Host
 		Find("Slider");
 		Assert.Null(GameObject.Find("YesButton"));
 
-		// Back on the main menu a fresh LevelDataHandler is made, and Continue is off.
-		PressAndReload("BackButton");
+		// The back key leaves options at once; on the main menu a fresh LevelDataHandler is made,
+		// and Continue is off.
+		Escape();
 		Assert.Empty(Levels.levelDataList);
 		Assert.False(Get<UIButton>("ContinueButton").controlIsEnabled);
 		NoScriptErrors();
