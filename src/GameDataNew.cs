@@ -53,7 +53,7 @@ public class GameDataNew
 			LevelData level = (LevelData)levelDataList[i];
 			if(null != level)
 			{
-				levels.Insert(i, level);
+				levels.Add(level);
 			}
 			else
 			{

@@ -69,6 +69,7 @@ public class LevelDataHandler : MonoBehaviour
 		if ( null != fileHandlerRef )
 		{
 			fileHandler = fileHandlerRef.GetComponent("FileHandler") as FileHandler;
+			levelDataList.Clear();
 			// Every level gets a record for each stage button on the menu, so all levels are
 			// stored with the same stage count.
 			foreach ( GameObject levelSelectButton in levelSelectMenuManager.levelSelectButtons)
@@ -92,9 +93,9 @@ public class LevelDataHandler : MonoBehaviour
 							tempStageData.isCompleted = stageSelectId.isCompleted;
 							tempStageData.fruitsPicked = stageSelectId.goldenFruitsPicked;
 							tempLevelData.stages.Add(tempStageData);
-							// Adds to the level button's stageList on every save, so saving again
-							// appends the same stage entries once more.
-							levelSelectId.stageList.Add(stageSelectId);
+							// A stage already in the level button's stageList is not added again.
+							if(!levelSelectId.stageList.Contains(stageSelectId))
+								levelSelectId.stageList.Add(stageSelectId);
 						}
 					}
 				}
@@ -103,8 +104,7 @@ public class LevelDataHandler : MonoBehaviour
 				tempLevelData.levelID = levelSelectId.LevelId;
 				tempLevelData.isUnlocked = levelSelectId.isLevelUnlocked;
 				tempLevelData.fruitsPicked = levelSelectId.noOfGoldenFruitsPicked;
-				// Appends to the list already in memory, so data loaded earlier stays and the save
-				// holds both.
+				// The list was emptied above, so each level is held and saved once.
 				levelDataList.Add(tempLevelData);
 			}
 			

@@ -248,16 +248,14 @@ public class StateManagerGame : MonoBehaviour
 		// The in-memory values are cleared even when no file exists, so a reset always clears the
 		// progress held in memory.
 		if (File.Exists(fullPath))
-		{
 			File.Delete(fullPath);
-			GameObject levelDataHandler = GameObject.Find("LevelDataHandler") ;
-			if (null != levelDataHandler)
-			{
-				Debug.Log("destroy is getting called");
-				LevelDataHandler levelDataHandlerRef = levelDataHandler.GetComponent("LevelDataHandler") as LevelDataHandler;
-				levelDataHandlerRef.Destroy();
-				Debug.Log("destroyed leveldatahandler");
-			}
+		GameObject levelDataHandler = GameObject.Find("LevelDataHandler") ;
+		if (null != levelDataHandler)
+		{
+			Debug.Log("destroy is getting called");
+			LevelDataHandler levelDataHandlerRef = levelDataHandler.GetComponent("LevelDataHandler") as LevelDataHandler;
+			levelDataHandlerRef.Destroy();
+			Debug.Log("destroyed leveldatahandler");
 		}
 		isSaveFilePresent = false;
 		lastPlayedStage = null;

@@ -253,6 +253,9 @@ public class LevelSelectTests : Host
 		Assert.Contains("{\"id\":\"1\",\"fruitsPicked\":0,\"isUnlocked\":true,", save);
 		Assert.Contains("{\"id\":\"Stage_3_10\",\"fruitsPicked\":0,\"isUnlocked\":false,", save);
 		Assert.Contains("\"Sensitiveness\":0.5,", save);
+		// Storing again keeps one record a level.
+		Get<LevelDataHandler>("LevelDataHandler").PrepareDataToStore();
+		Assert.Equal(LevelSelectScene.LEVELS, Get<LevelDataHandler>("LevelDataHandler").levelDataList.Count);
 		Assert.True(Get<StageSelectId>("Stage2").stageLock.active);
 		NoScriptErrors();
 	}

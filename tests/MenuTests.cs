@@ -335,6 +335,10 @@ public class MenuTests : Host
 		StageData stage = (StageData)Assert.Single(level.stages);
 		Assert.Equal(new object[] { "Stage_2_1", true, false, 2 }, new object[] { stage.stageID, stage.isUnlocked, stage.isCompleted, stage.fruitsPicked });
 
+		// A null level is skipped and the next one still saved.
+		files.saveGameData(new ArrayList { null, level }, null, "gameFile", 0.5f, 0);
+		Assert.Contains("\"Stage_2_1\"", File.ReadAllText(SaveXml.pathForDocumentsFile("gameFile")));
+
 		State.isSaveFilePresent = true;
 		files.GetData("missing");
 		Assert.False(State.isSaveFilePresent);
