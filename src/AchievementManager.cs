@@ -173,6 +173,7 @@ public class AchievementManager : MonoBehaviour {
 					if(enemyCollideStore.IndexOf("Snake|Snake")>-1)
 					{
 						Debug.Log("UnlockEnemyAchievement");
+						enemyCollideStore = string.Empty;
 					}
 					else
 					{

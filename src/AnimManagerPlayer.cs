@@ -77,7 +77,7 @@ public class AnimManagerPlayer : MonoBehaviour
 	{
 		if(debugLog)
 		{
-			Debug.Log("Before Pop : " + currAnimIndex + " : " + Anims[currAnimIndex]);
+			Debug.Log("Before Pop : " + currAnimIndex + " : " + Top);
 		}
 		
 		// Never removes the bottom entry, so once something is pushed the stack keeps at least one
@@ -89,7 +89,7 @@ public class AnimManagerPlayer : MonoBehaviour
 			
 		if(debugLog)
 		{
-			Debug.Log("After Pop : " + currAnimIndex + " : " + Anims[currAnimIndex]);
+			Debug.Log("After Pop : " + currAnimIndex + " : " + Top);
 		}
 	}
 	
@@ -235,12 +235,12 @@ public class AnimManagerPlayer : MonoBehaviour
 					Pop();
 				}
 
-				if(Top >= ANIM_GLIDE_L_1 && spriteComp.CurAnimIndex <= ANIM_GLIDE_L_5)
+				if(Top >= ANIM_GLIDE_L_1 && Top <= ANIM_GLIDE_L_5)
 				{
 					Push(ANIM_JUMP_GLIDE_L);
 					currCollider.ChangeMeasure(Top);
 				}
-				else if(Top >= ANIM_GLIDE_R_1 && spriteComp.CurAnimIndex <= totalNumOfAnims)
+				else if(Top >= ANIM_GLIDE_R_1 && Top <= totalNumOfAnims)
 				{
 					Push(ANIM_JUMP_GLIDE_R);
 					currCollider.ChangeMeasure(Top);

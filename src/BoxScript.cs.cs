@@ -70,7 +70,8 @@ public class BoxScript : EntityMotion
 	{
 		boxSprite.PlayAnim(0);
 		isAnimPlaying = true;
-		cloneTop.SetActiveRecursively(false);
+		if(null != cloneTop)
+			cloneTop.SetActiveRecursively(false);
 		
 	}
 	
@@ -86,9 +87,15 @@ public class BoxScript : EntityMotion
 				if(null == platformRef)
 				{
 					// A snake needs a platform to walk on, so without platformRef the pick is
-					// redrawn; if every entry is a snake this recursion never ends.
-					ChooseObjectToSpawn();
-					return;
+					// redrawn while any entry is not a snake; with only snakes the pick stays.
+					for(int i = 0; i < spawnThis.Length; ++i)
+					{
+						if(spawnThis[i].name != NAME_SNAKE)
+						{
+							ChooseObjectToSpawn();
+							return;
+						}
+					}
 				}
 			}
 			
@@ -105,10 +112,12 @@ public class BoxScript : EntityMotion
 	public override void OnReset()
 	{
 		boxSprite.StopAnim();
+		isAnimPlaying = false;
 		Destroy(cloneSpawn);
 		ChooseObjectToSpawn();
 		gameObject.SetActiveRecursively(true);
-		cloneTop.SetActiveRecursively(true);
+		if(null != cloneTop)
+			cloneTop.SetActiveRecursively(true);
 		
 	}
 	

@@ -149,6 +149,7 @@ public class CollisionHandlerPlayer : CollisionHandler
 			if(colliderObject.name == "Spikes" && playerController.VeclocityY == 0.0f)
 			{
 				playerController.OnCollideWithEnemy(colliderObject);	
+				return;
 			}
 			else if(colliderObject.name == "Spikes" && playerController.VeclocityY != 0.0f)
 			{

@@ -99,6 +99,13 @@ public class DebugStreamer : MonoBehaviour {
 			
 	}
 	
+	// The overlay that OnDisable destroys is made again when the component is enabled once more.
+	void OnEnable()
+	{
+		if(null == guiObj)
+			Awake();
+	}
+	
 	/* Cleanup Code */
 	public void OnDisable()
 	{

@@ -369,7 +369,7 @@ class InputManager : MonoBehaviour
 	{
 		currAcc = InputDir[0];
 		
-		if(currAcc >= interval_base && currAcc < interval_1)
+		if(currAcc < interval_1)
 		{
 			currTiltLevel = GLIDE_LEVEL_1;
 		}
@@ -385,7 +385,7 @@ class InputManager : MonoBehaviour
 		{	
 			currTiltLevel = GLIDE_LEVEL_4;
 		}
-		else if(currAcc >= interval_4 && currAcc <= interval_5)
+		else if(currAcc >= interval_4)
 		{
 			currTiltLevel = GLIDE_LEVEL_5;
 		}

@@ -100,7 +100,7 @@ public class PlayerColliderManager : MonoBehaviour {
 	private float PLAYER_GLIDE_SIZE_L_4_Y_2=5.92f;
 
 	private float PLAYER_GLIDE_SIZE_L_5_X_2=7.04f;//線のboxColliderのサイズ
-	private float PLAYER_GLIDE_SIZE_L_5_Y_2=-6.01f;
+	private float PLAYER_GLIDE_SIZE_L_5_Y_2=6.01f;
 
 	//グライド(右巻き)
 	private float PLAYER_GLIDE_SIZE_R_1_X_2=8.37f;//線のboxColliderのサイズ

@@ -323,9 +323,8 @@ public class PlayerMotionController : MonoBehaviour {
 			
 			//Clamp velocities
 			Clamp(ref initVel, glideVelocityMin, glideVelocityMax);
-			// Clamping velocityMax and velocityMin this way keeps them inside their own current
-			// range, so these calls leave the fields unchanged; the vertical floor really comes
-			// from OnGlideLevelChange and ChangeState.
+			// velocityMax and velocityMin are held to the glide range; OnGlideLevelChange and
+			// ChangeState move the vertical floor later.
 			Clamp(ref velocityMax, glideVelocityMin, glideVelocityMax);
 			Clamp(ref velocityMin, glideVelocityMin, glideVelocityMax);
 			
@@ -759,16 +758,13 @@ public class PlayerMotionController : MonoBehaviour {
 	}
 	
 	void Clamp(ref Vector2 value, Vector2 min, Vector2 max) {
-		// The min and max parameters are ignored; both overloads clamp against the current
-		// velocityMin and velocityMax fields, so callers passing glide or jump ranges get the
-		// field range instead.
-		value.x = Mathf.Clamp(value.x, velocityMin.x, velocityMax.x);
-		value.y = Mathf.Clamp(value.y, velocityMin.y, velocityMax.y);
+		value.x = Mathf.Clamp(value.x, min.x, max.x);
+		value.y = Mathf.Clamp(value.y, min.y, max.y);
 	}
 	
 	void Clamp(ref float x, ref float y, Vector2 min, Vector2 max) {
-		x = Mathf.Clamp(x, velocityMin.x, velocityMax.x);
-		y = Mathf.Clamp(y, velocityMin.y, velocityMax.y);
+		x = Mathf.Clamp(x, min.x, max.x);
+		y = Mathf.Clamp(y, min.y, max.y);
 	}
 	
 	// Is the player above the screen? If it is stalker available

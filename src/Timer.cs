@@ -21,7 +21,7 @@ public class Timer : MonoBehaviour
 		    // Seconds left, in whole seconds. Example: started at 10 s with 30 s gives startTime
 		    // 40; at 25 s, 15 remain.
 		    restSeconds = startTime - Convert.ToInt32(Time.time);
- 			// timerStopped is never reset here.
+ 			// timerStopped is cleared again by StartTimer.
  			if(restSeconds<=0)
  			{
 				timerStopped = true;
@@ -34,5 +34,6 @@ public class Timer : MonoBehaviour
 	{
 		startTime = Convert.ToInt32(Time.time) + countDownTime;
 		startTimer = true;
+		timerStopped = false;
 	}
 }

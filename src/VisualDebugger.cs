@@ -10,9 +10,9 @@ public class VisualDebugger : MonoBehaviour {
      * */
     public static void DrawRect(Bounds bounds)
     {
-        // Stores the rectangle for OnGUI to draw every frame, with its corner at the bounds' max x
+        // Stores the rectangle for OnGUI to draw every frame, with its corner at the bounds' min x
         // and y.
-        rect = new Rect(bounds.max.x, bounds.max.y, bounds.size.x, bounds.size.y);
+        rect = new Rect(bounds.min.x, bounds.min.y, bounds.size.x, bounds.size.y);
     }
 
     /*

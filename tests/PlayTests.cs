@@ -172,6 +172,8 @@ public class PlayTests : StageHost
 		Until(() => motion.CurrState == S.GLIDE);
 		Key(KeyCode.DownArrow, false);
 		Assert.True(motion.VeclocityY > 0);
+		// The relaunch holds the fall floor to the jump range (-120), not the pound's -150.
+		Assert.Equal(-120f, motion.velocityMin.y);
 		Assert.True(box.GetComponent<PackedSprite>().IsAnimating());
 		Until(() => !box.active);
 		Assert.Equal(new Vector3(-25, -10, 0), Find("GoldenFruit").transform.position);
@@ -306,6 +308,8 @@ public class PlayTests : StageHost
 		{
 			box = StageScene.Box(-20, 20, Engine.Prefab(StageScene.Pickup(0, 0, true)));
 			StageScene.Pickup(20, 67, false);
+			// Out of the way, a box with no top whose only item is a snake with no platform.
+			StageScene.Box(300, 300, Engine.Prefab(StageScene.Enemy("Snake", 0, 0))).GetComponent<BoxScript>().boxTop = null;
 		});
 
 		// Pause stops time under its menu; skipping the tutorial restores time; resume plays on.
@@ -449,12 +453,15 @@ public class PlayTests : StageHost
 
 		VisualDebugger.DrawRect(new Bounds(new Vector3(10, 20, 0), new Vector3(4, 6, 0)));
 		Run(1);
-		Assert.Equal(new Rect(12, 23, 4, 6), GUI.TextureRects.Single());
+		Assert.Equal(new Rect(8, 17, 4, 6), GUI.TextureRects.Single());
 
 		float start = Time.time;
 		Timer.StartTimer(2);
 		Until(() => Timer.timerStopped);
 		Assert.InRange(Time.time - start, 1f, 2.05f);
+		Timer.StartTimer(2);
+		Run(1);
+		Assert.False(Timer.timerStopped);
 		NoScriptErrors();
 	}
 }

@@ -151,6 +151,7 @@ public static class StageScene
 		motion.platformRef = platform;
 		motion.glideVelocityMin = new Vector2(40, -190);
 		motion.glideVelocityMax = new Vector2(210, 100);
+		motion.jumpVelocityMin = new Vector2(0, -120);
 		motion.jumpVelocityMax = new Vector2(0, 100);
 		motion.velocityMin = new Vector2(-210, -190);
 		motion.velocityMax = new Vector2(210, 100);

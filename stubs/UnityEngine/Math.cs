@@ -133,6 +133,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
-		public Vector3 max { get { return center + size * 0.5f; } }
+		public Vector3 min { get { return center - size * 0.5f; } }
 	}
 }
