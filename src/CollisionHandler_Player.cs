@@ -73,14 +73,14 @@ public class CollisionHandlerPlayer : CollisionHandler
 		
 		else if("Spring" == colliderTag)
 		{
-			Spring other1 = other.gameObject.GetComponent("Spring") as Spring;
+			Spring spring = other.gameObject.GetComponent("Spring") as Spring;
 			
 			// Springs act only while gliding or pounding.
 			switch(playerController.CurrState)
 			{
 				case PlayerMotionController.StatePlayer.GLIDE:
 				case PlayerMotionController.StatePlayer.POUND:
-				playerController.OnCollideWithSpring(other1);
+				playerController.OnCollideWithSpring(spring);
 				break;
 				
 				default:

@@ -17,7 +17,7 @@ public class FileHandler : MonoBehaviour
 
 	private JSONObject levelDataJsonObject;
 
-	private JSONObject decryptData;
+	private JSONObject savedDataJsonObject;
 
 	private GameObject gameSave;
 
@@ -49,7 +49,7 @@ public class FileHandler : MonoBehaviour
 	/// </summary>
 	private void AccessGameData(JSONObject obj)
 	{
-		GameData l = new GameData();
+		GameData savedData = new GameData();
 		
 		switch(obj.type)
 		{
@@ -59,28 +59,28 @@ public class FileHandler : MonoBehaviour
 				string key = (string)obj.keys[index];
 				if(key == "playerName")
 				{
-					JSONObject l2 = (JSONObject)obj.list[index];
-					l.playerName = l2.str;
+					JSONObject item = (JSONObject)obj.list[index];
+					savedData.playerName = item.str;
 				}
 				else if(key == "facebookText")
 				{
-					JSONObject l2 = (JSONObject)obj.list[index];
-					l.facebookText = l2.str;
+					JSONObject item = (JSONObject)obj.list[index];
+					savedData.facebookText = item.str;
 				}
 				else if(key == "twitterText")
 				{
-					JSONObject l2 = (JSONObject)obj.list[index];
-					l.twitterText = l2.str;
+					JSONObject item = (JSONObject)obj.list[index];
+					savedData.twitterText = item.str;
 				}
 				else if(key == "isLite")
 				{
-					JSONObject l2 = (JSONObject)obj.list[index];
-					l.isLite = l2.b;
+					JSONObject item = (JSONObject)obj.list[index];
+					savedData.isLite = item.b;
 				}
 				else if(key == "lastPlayedStage")
 				{
-					JSONObject l2 = (JSONObject)obj.list[index];
-					l.lastPlayedStage = l2.str;
+					JSONObject item = (JSONObject)obj.list[index];
+					savedData.lastPlayedStage = item.str;
 				}
 				else
 				{
@@ -91,7 +91,7 @@ public class FileHandler : MonoBehaviour
 			if(null != stateSave)
 			{
 				StateManagerGame stateManager = stateSave.GetComponent("StateManagerGame") as StateManagerGame;
-				stateManager.Initialize(l.lastPlayedStage, l.playerName, l.facebookText, l.twitterText, l.isLite);
+				stateManager.Initialize(savedData.lastPlayedStage, savedData.playerName, savedData.facebookText, savedData.twitterText, savedData.isLite);
 			}
 			break;
 		case JSONObject.Type.STRING :
@@ -156,9 +156,9 @@ public class FileHandler : MonoBehaviour
 		string line = saveXml.readStringFromFile(fileName);
 		if(line != null)
 		{
-			 decryptData = new JSONObject(line); 
+			 savedDataJsonObject = new JSONObject(line); 
 
-			levelData.AccessDataLevel(decryptData);
+			levelData.AccessDataLevel(savedDataJsonObject);
 		}
 		else
 		{
@@ -177,9 +177,9 @@ public class FileHandler : MonoBehaviour
 		string line = saveXml.readStringFromFile(fileName);
 		if(line != null)
 		{
-			decryptData = new JSONObject(line); 
+			savedDataJsonObject = new JSONObject(line); 
 
-			AccessGameData(decryptData);
+			AccessGameData(savedDataJsonObject);
 		}
 	}
 
@@ -207,10 +207,10 @@ public class FileHandler : MonoBehaviour
 		string line = saveXml.readStringFromFile(fileName);
 		if(line!=null)
 		{
-			decryptData = new JSONObject(line); 
+			savedDataJsonObject = new JSONObject(line); 
 
 			GameDataNew gameData = new GameDataNew();
-			gameData.AccessGameData(decryptData);
+			gameData.AccessGameData(savedDataJsonObject);
 			return true;
 		}
 		return false;

@@ -72,10 +72,10 @@ class InputManager : MonoBehaviour
 		
 		InputDir[0] = 0f;
 		
-		GameObject find = GameObject.Find("StateManagerGame");
-		if(null != find)
+		GameObject stateManagerGameRef = GameObject.Find("StateManagerGame");
+		if(null != stateManagerGameRef)
 		{
-			stateManagerGame = find.GetComponent("StateManagerGame") as StateManagerGame;
+			stateManagerGame = stateManagerGameRef.GetComponent("StateManagerGame") as StateManagerGame;
 			// A sensitivity set on StateManagerGame replaces the default of 10.
 			SENSITIVITY = stateManagerGame.SENSITIVITY;
 		}

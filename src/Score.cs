@@ -16,10 +16,10 @@ public class Score : MonoBehaviour {
 		// The state manager is looked up only when sensitivity display is on, and OnGUI reads it
 		// only in that case.
 		if(showSensitivty == true) {
-			GameObject JoyStick = GameObject.Find("StateManagerGame");
+			GameObject stateManagerGameRef = GameObject.Find("StateManagerGame");
 		
-			if(null != JoyStick) {
-				 stateManagerGame = JoyStick.GetComponent("StateManagerGame") as StateManagerGame;
+			if(null != stateManagerGameRef) {
+				 stateManagerGame = stateManagerGameRef.GetComponent("StateManagerGame") as StateManagerGame;
 			}
 		}
 	}

@@ -504,11 +504,11 @@ public class StateManagerGame : MonoBehaviour
 			break;
 			case STATE_MAIN_MENU:
 				Debug.Log ("StateManagerGame ChangeGameState STATE_MAIN_MENU Start");
-				GameObject LoadLevel = GameObject.Find("LevelManager");
-				if(null != LoadLevel)
+				GameObject levelManagerRef = GameObject.Find("LevelManager");
+				if(null != levelManagerRef)
 				{
-					LoadScene loadLevel = LoadLevel.GetComponent("LoadScene") as LoadScene;
-					loadLevel.LoadLevel("MainMenuScene");
+					LoadScene loadScene = levelManagerRef.GetComponent("LoadScene") as LoadScene;
+					loadScene.LoadLevel("MainMenuScene");
 				}
 				if (listeners.ContainsKey(name))
 				{
