@@ -136,7 +136,7 @@ public class GameDataNew
 				{
 					if(key == "Sensitiveness")
 					{
-						gameObj.sensitivity = (float)item.n;
+						gameObj.sensitivity = item.n;
 					}
 					if(key == "GoldenPeanuts")
 					{

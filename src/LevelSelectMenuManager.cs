@@ -361,7 +361,7 @@ public class LevelSelectMenuManager : MonoBehaviour
             {
                 // Takes the id of the button flagged as selected and clears the flag, so the next
                 // visit needs a fresh selection; if several are flagged, the last one wins.
-                levelId = levelSelectId.LevelId.ToString();
+                levelId = levelSelectId.LevelId;
                 levelSelectId.isLevelSelected = false;
                 if (isDebug)
                 {
@@ -505,7 +505,7 @@ public class LevelSelectMenuManager : MonoBehaviour
             if (!levelSelectId.isLevelUnlocked && StateManagerGame.totalGoldenFruitsCollected >= (12 * (System.Convert.ToInt32(levelSelectId.LevelId) - 1)))
             {
                 // Reaching the placeholder ends the scan, since no real level lies beyond it.
-                if (((GameObject)button).name == "UpcomingLevels")
+                if (button.name == "UpcomingLevels")
                 {
                     return;
                 }

@@ -74,9 +74,9 @@ public class MainMenuManager : MonoBehaviour
                 // exists. Without it, stateManagerGame stays null and Update will throw every
                 // frame.
                 stateManagerGame = stateManagerGameRef.GetComponent(STATE_MANAGER_GAME) as StateManagerGame;
-                stateManagerGame.Register("STATE_MAIN_MENU", base.gameObject);
-                stateManagerGame.Register("STATE_OPTIONS", base.gameObject);
-                stateManagerGame.Register("STATE_CREDITS", base.gameObject);
+                stateManagerGame.Register("STATE_MAIN_MENU", gameObject);
+                stateManagerGame.Register("STATE_OPTIONS", gameObject);
+                stateManagerGame.Register("STATE_CREDITS", gameObject);
                 stateManagerGame.PushState("STATE_MAIN_MENU");
             }
             if (null != slider)

@@ -28,9 +28,8 @@ public class SaveXml : MonoBehaviour {
 			FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
 	        StreamReader sr = new StreamReader(file);
 
-	        string result = null;
 	        // Only the first line is returned, which matches writeStringToFile writing one line.
-	        result = sr.ReadLine();
+	        string result = sr.ReadLine();
 	
 	        sr.Close();
 	        file.Close();

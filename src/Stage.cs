@@ -15,10 +15,8 @@ public class Stage : ScriptableObject
 	
 	public void StoreStageData(bool isUnlocked, int noOfOptionalFruitsCollected, string ButtonId)
 	{
-		Stage currStage = this;
-		
-		currStage.isStageUnlocked = isUnlocked;
-		currStage.stageButtonId = ButtonId;
-		currStage.noOfOptionalFruitsCollectedInStage = noOfOptionalFruitsCollected;
+		isStageUnlocked = isUnlocked;
+		stageButtonId = ButtonId;
+		noOfOptionalFruitsCollectedInStage = noOfOptionalFruitsCollected;
 	}
 }
