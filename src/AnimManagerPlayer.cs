@@ -375,35 +375,35 @@ public class AnimManagerPlayer : MonoBehaviour
 			{
 				switch(newGlideLevel)
 				{
-					case 1:
+					case InputManager.GLIDE_LEVEL_1:
 					{
 						Push(ANIM_GLIDE_R_1);
 			           	lastGlideAnim = ANIM_GLIDE_R_1;
 						break;
 					}
 					
-					case 2:
+					case InputManager.GLIDE_LEVEL_2:
 					{
 						Push(ANIM_GLIDE_R_2);
                         lastGlideAnim = ANIM_GLIDE_R_2;
 						break;
 					}
 					
-					case 3:
+					case InputManager.GLIDE_LEVEL_3:
 					{
 						Push(ANIM_GLIDE_R_3);
                         lastGlideAnim = ANIM_GLIDE_R_3;
 						break;
 					}
 					
-					case 4:
+					case InputManager.GLIDE_LEVEL_4:
 					{
 						Push(ANIM_GLIDE_R_4);
                         lastGlideAnim = ANIM_GLIDE_R_4;
 						break;
 					}
 					
-					case 5:
+					case InputManager.GLIDE_LEVEL_5:
 					{
 						Push(ANIM_GLIDE_R_5);
                         lastGlideAnim = ANIM_GLIDE_R_5;
@@ -415,35 +415,35 @@ public class AnimManagerPlayer : MonoBehaviour
 			{
 				switch(newGlideLevel)
 				{
-					case 1:
+					case InputManager.GLIDE_LEVEL_1:
 					{
 						Push(ANIM_GLIDE_L_5);
                         lastGlideAnim = ANIM_GLIDE_L_5;
 						break;
 					}
 					
-					case 2:
+					case InputManager.GLIDE_LEVEL_2:
 					{
 						Push(ANIM_GLIDE_L_4);
                         lastGlideAnim = ANIM_GLIDE_L_4;
 						break;
 					}
 					
-					case 3:
+					case InputManager.GLIDE_LEVEL_3:
 					{
 						Push(ANIM_GLIDE_L_3);
                         lastGlideAnim = ANIM_GLIDE_L_3;
 						break;
 					}
 					
-					case 4:
+					case InputManager.GLIDE_LEVEL_4:
 					{
 						Push(ANIM_GLIDE_L_2);
                         lastGlideAnim = ANIM_GLIDE_L_2;
 						break;
 					}
 					
-					case 5:
+					case InputManager.GLIDE_LEVEL_5:
 					{
 						Push(ANIM_GLIDE_L_1);
                         lastGlideAnim = ANIM_GLIDE_L_1;

@@ -24,7 +24,7 @@ public class CrowMotion : EnemyMotion
 	GameObject emitterClone = null;
 	// Use this for initialization
 	void Start () {
-		enemyId = 1;
+		enemyId = ENEMY_CROW;
 		mytransform = this.gameObject.transform;
 		sprite = this.gameObject.GetComponent("PackedSprite") as PackedSprite;
 		
@@ -64,7 +64,7 @@ public class CrowMotion : EnemyMotion
 				// direction of the dive.
 				if(mytransform.position.x > midScreen.x)
 				{
-					sprite.DoAnim(0);
+					sprite.DoAnim(ANIM_RECOVERY_L);
 					mytransform.Translate(Vector3.up*amtofdistance);
 					if(mytransform.position.y >= SCREEN_TOP_RIGHT.y)
 					{
@@ -74,7 +74,7 @@ public class CrowMotion : EnemyMotion
 				}
 				else
 				{
-					sprite.DoAnim(1);
+					sprite.DoAnim(ANIM_RECOVERY_R);
 					// The left-side movement is in camera space, so camera rotation changes its
 					// direction.
 					mytransform.Translate(Vector3.up*amtofdistance,Camera.main.transform);
@@ -93,21 +93,21 @@ public class CrowMotion : EnemyMotion
 			case EnemyState.STATE_ATTACK:{
 				if(isComingFromRight)
 				{
-					sprite.DoAnim(4);
+					sprite.DoAnim(ANIM_ATTACK_L);
 					mytransform.Translate(Positive_diagnol*amtofdistance);
 					if(mytransform.position.x < SCREEN_TOP_LEFT.x)
 					{
-						sprite.PlayAnim(1);
+						sprite.PlayAnim(ANIM_RECOVERY_R);
 						ChangeState(EnemyState.STATE_STRATEGY);
 					}	
 				}
 				else
 				{
-					sprite.DoAnim(5);
+					sprite.DoAnim(ANIM_ATTACK_R);
 					mytransform.Translate(Negative_diagnol*amtofdistance,Camera.main.transform);
 					if(mytransform.position.x >= SCREEN_TOP_RIGHT.x)
 					{
-						sprite.PlayAnim(0);
+						sprite.PlayAnim(ANIM_RECOVERY_L);
 						ChangeState(EnemyState.STATE_STRATEGY);
 					}	
 				}		
@@ -115,7 +115,7 @@ public class CrowMotion : EnemyMotion
 			}
 			break;
 			case EnemyState.STATE_STUN:{
-				sprite.DoAnim(2);
+				sprite.DoAnim(ANIM_STUN_L);
 				// currTimerStun is exactly 0 only on the first stunned frame, so particles are
 				// emitted once per stun.
 				if(currTimerStun == 0)

@@ -529,7 +529,7 @@ public class PlayerMotionController : MonoBehaviour {
 		// Landing resets the tilt to level 3 and the horizontal sensitivity to match, so the next
 		// glide starts at the middle speed.
 		sensitivity=PULL_3_HORIZONTAL;
-		InputManager.currTiltLevel=3;
+		InputManager.currTiltLevel=InputManager.GLIDE_LEVEL_3;
 		InputManager.InputDir[0]=0;
 		
 		
@@ -622,7 +622,7 @@ public class PlayerMotionController : MonoBehaviour {
 		}
 		
 		// Cannot die
-		if(tmpEnemyMotion.enemyId == 3 && currVelocity.y > 0) {
+		if(tmpEnemyMotion.enemyId == EnemyMotion.ENEMY_MUSHROOM && currVelocity.y > 0) {
 			return;
 		}
 		
@@ -634,7 +634,7 @@ public class PlayerMotionController : MonoBehaviour {
 						tmpEnemyMotion.OnStunned(); // notify the enemy that it is stunned
 						OnStunEnemy(tmpEnemyMotion); // make some state 
 					}
-					else if (tmpEnemyMotion.enemyId != 3){
+					else if (tmpEnemyMotion.enemyId != EnemyMotion.ENEMY_MUSHROOM){
 						tmpEnemyMotion.OnStunned(); // notify the enemy that it is stunned
 						OnStunEnemy(tmpEnemyMotion); // make some state 
 					}
@@ -851,7 +851,7 @@ public class PlayerMotionController : MonoBehaviour {
 			targetVelocity = initVel;
 			currVelocity = Vector2.zero;
 			sensitivity=PULL_3_HORIZONTAL;
-			InputManager.currTiltLevel=3;
+			InputManager.currTiltLevel=InputManager.GLIDE_LEVEL_3;
 			InputManager.InputDir[0]=0;
 			
 			inputManager.ResetInputArray();
@@ -923,46 +923,46 @@ public class PlayerMotionController : MonoBehaviour {
 		// fall and fastest horizontal speed; facing left, level 1 does.
 		if (lastFrwdDir == RIGHT_DIR) { // Player is flipped on the right
 			switch (newGlideLevel) { // Select new sensitivity for the player
-				case (1): 
+				case InputManager.GLIDE_LEVEL_1: 
 						velocityMin.y = PULL_5;
 						sensitivity = PULL_1_HORIZONTAL;
 						break;
-				case (2): 
+				case InputManager.GLIDE_LEVEL_2: 
 						velocityMin.y = PULL_4;
 						sensitivity = PULL_2_HORIZONTAL;
 						break;
-				case (3): 
+				case InputManager.GLIDE_LEVEL_3: 
 						velocityMin.y = PULL_3;
 						sensitivity = PULL_3_HORIZONTAL;
 						break;
-				case (4): 
+				case InputManager.GLIDE_LEVEL_4: 
 						velocityMin.y = PULL_2;
 						sensitivity = PULL_4_HORIZONTAL;
 						break;
-				case (5): 
+				case InputManager.GLIDE_LEVEL_5: 
 						velocityMin.y = PULL_1;
 						sensitivity = PULL_5_HORIZONTAL;
 						break;
 			}
 		} else if (lastFrwdDir == LEFT_DIR) { // Player is not flipped
 			switch (newGlideLevel) { // Select new sensitivity for the player
-				case (1): 
+				case InputManager.GLIDE_LEVEL_1: 
 						velocityMin.y = PULL_1;
 						sensitivity = PULL_5_HORIZONTAL;
 						break;
-				case (2): 
+				case InputManager.GLIDE_LEVEL_2: 
 						velocityMin.y = PULL_2;
 						sensitivity = PULL_4_HORIZONTAL;
 						break;
-				case (3): 
+				case InputManager.GLIDE_LEVEL_3: 
 						velocityMin.y = PULL_3;
 						sensitivity = PULL_3_HORIZONTAL;
 						break;
-				case (4): 
+				case InputManager.GLIDE_LEVEL_4: 
 						velocityMin.y = PULL_4;
 						sensitivity = PULL_2_HORIZONTAL;
 						break;
-				case (5): 
+				case InputManager.GLIDE_LEVEL_5: 
 						velocityMin.y = PULL_5;
 						sensitivity = PULL_1_HORIZONTAL;
 						break;

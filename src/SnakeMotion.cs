@@ -185,7 +185,7 @@ public class SnakeMotion : EnemyMotion
 					//left it is affected else it is not affected
 					if(currState != EnemyState.STATE_STUN)
 					{
-						if(snakeSprite.CurAnimIndex == 0)
+						if(snakeSprite.CurAnimIndex == ANIM_LEFT)
 						{
 							// Turns the snake if the player is on the side it is facing, 5 units
 							// being the tolerance.
@@ -194,7 +194,7 @@ public class SnakeMotion : EnemyMotion
 								velocitySnake.x *= -1;
 							}
 						}
-				   else if(snakeSprite.CurAnimIndex == 1)  
+				   else if(snakeSprite.CurAnimIndex == ANIM_RIGHT)  
 					 	{
 							
 							if(other.gameObject.transform.position.x < transform.position.x + 5)										
