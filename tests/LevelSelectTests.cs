@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 to 15: level select, swipes, unlocking, intro cutscene, stage select, playing a stage;
+// Level select, swipes, unlocking, intro cutscene, stage select, playing a stage;
 // from the main menu's PlayButton into the LevelSelectMenu scene (tests/LevelSelectScene.cs).
 public class LevelSelectTests : Host
 {
@@ -62,7 +62,7 @@ public class LevelSelectTests : Host
 	static string Sound { get { AudioClip clip = Manager.audio.clip; return null == clip ? null : clip.name; } }
 
 	[Fact]
-	public void Job10_PlayOpensLevelSelectWithSavedLocksAndJar()
+	public void PlayOpensLevelSelectWithSavedLocksAndJar()
 	{
 		Enter(5, Saved);
 		Assert.Equal("LevelSelectMenu", Application.loadedLevelName);
@@ -78,7 +78,7 @@ public class LevelSelectTests : Host
 	}
 
 	[Fact]
-	public void Job11_SwipeAndArrowMoveTheRowOneLevel()
+	public void SwipeAndArrowMoveTheRowOneLevel()
 	{
 		Enter(5, Saved);
 		Swipe(-100);
@@ -95,7 +95,7 @@ public class LevelSelectTests : Host
 	}
 
 	[Fact]
-	public void Job12_EnoughGoldenFruitSwipesToTheLockedLevelAndUnlocksIt()
+	public void EnoughGoldenFruitSwipesToTheLockedLevelAndUnlocksIt()
 	{
 		Enter(12, Level(1, 12, true, 2, 2, 2, 2, 2, 2), Level(2, 0, false), Level(3, 0, false));
 		ParticleEmitter particles = Get<ParticleEmitter>("ParticleEmitter");
@@ -114,7 +114,7 @@ public class LevelSelectTests : Host
 	}
 
 	[Fact]
-	public void Job13_FirstRunPlaysTheCutsceneThenLevelSelect()
+	public void FirstRunPlaysTheCutsceneThenLevelSelect()
 	{
 		Enter(-1);
 		Assert.Equal(StateManagerGame.STATE_CUTSCENE, State.currGameState);
@@ -142,7 +142,7 @@ public class LevelSelectTests : Host
 	}
 
 	[Fact]
-	public void Job14_PickingALevelShowsItsSavedStagesAndBackReturns()
+	public void PickingALevelShowsItsSavedStagesAndBackReturns()
 	{
 		Enter(5, Saved);
 		Press("LevelSelectButton_1");
@@ -174,7 +174,7 @@ public class LevelSelectTests : Host
 	}
 
 	[Fact]
-	public void Job15_UnlockedStageLoadsAfterTheBurst_LockedOneDoesNothing()
+	public void UnlockedStageLoadsAfterTheBurst_LockedOneDoesNothing()
 	{
 		Enter(5, Saved);
 		Press("LevelSelectButton_1");

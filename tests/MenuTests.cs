@@ -1,4 +1,4 @@
-// Jobs 2-9 and 16: the main menu's screens, settings, reset, exit, back key, save and load, continue.
+// The main menu's screens, settings, reset, exit, back key, save and load, continue.
 using System.Collections;
 using System.IO;
 using System.Linq;
@@ -65,7 +65,7 @@ public class MenuTests : Host
 	static string Text(string name) { return Get<SpriteText>(name).Text; }
 
 	[Fact]
-	public void Job2_OptionsCreditsAndBackReloadTheMainMenu()
+	public void OptionsCreditsAndBackReloadTheMainMenu()
 	{
 		Boot();
 		Assert.False(Get<UIButton>("ContinueButton").controlIsEnabled);
@@ -98,7 +98,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job3_SliderAndButtonsSetTheSensitivityTheStageTiltUses()
+	public void SliderAndButtonsSetTheSensitivityTheStageTiltUses()
 	{
 		Application.platform = RuntimePlatform.Android;
 		SavedStage();
@@ -154,7 +154,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job4_ChangeControlKeysFlipsLabelAndStageKeys()
+	public void ChangeControlKeysFlipsLabelAndStageKeys()
 	{
 		SavedStage();
 		Press("OptionsButton");
@@ -180,7 +180,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job5_TutorialPageShowsInFrontThenBackReturnsToListAndOptions()
+	public void TutorialPageShowsInFrontThenBackReturnsToListAndOptions()
 	{
 		Boot();
 		Press("OptionsButton");
@@ -204,7 +204,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job6_ResetDeletesSaveAndClearsProgress()
+	public void ResetDeletesSaveAndClearsProgress()
 	{
 		Application.platform = RuntimePlatform.Android;
 		SaveAndReboot("Stage_1_2", 0.5f, 12);
@@ -232,7 +232,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job7_ExitConfirmationSavesAndQuitsOnAndroid()
+	public void ExitConfirmationSavesAndQuitsOnAndroid()
 	{
 		Application.platform = RuntimePlatform.Android;
 		SaveAndReboot("Stage_1_3", 0.5f, 5);
@@ -248,7 +248,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job8_BackKeyRoutesByStateOnAndroid()
+	public void BackKeyRoutesByStateOnAndroid()
 	{
 		Application.platform = RuntimePlatform.Android;
 		SavedStage();
@@ -281,7 +281,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job9_PauseSavesAndTheNextBootLoadsIt()
+	public void PauseSavesAndTheNextBootLoadsIt()
 	{
 		SaveAndReboot("Stage_2_4", 0.7f, 15);
 		Assert.True(File.Exists(SaveFile));
@@ -316,7 +316,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job9_GameAndLevelFilesRoundTripThroughFileHandler()
+	public void GameAndLevelFilesRoundTripThroughFileHandler()
 	{
 		Boot();
 		FileHandler files = Get<FileHandler>("FileHandler");
@@ -346,7 +346,7 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void Job16_ContinueLoadsTheLastPlayedStage()
+	public void ContinueLoadsTheLastPlayedStage()
 	{
 		SaveAndReboot("Stage_1_2", 0.5f, 0);
 		Press("ContinueButton");

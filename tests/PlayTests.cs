@@ -1,4 +1,4 @@
-// Jobs 17-23: a stage played from Continue, with keys, tilt and touches, contacts from the trigger pass.
+// A stage played from Continue, with keys, tilt and touches, contacts from the trigger pass.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,7 +18,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job17_PlayerWalksJumpsGlidesPoundsTurnsAndDiesBelowTheScreen()
+	public void PlayerWalksJumpsGlidesPoundsTurnsAndDiesBelowTheScreen()
 	{
 		Play("Stage_1_1", () => StageScene.Platform(60, 20, 60));
 		Assert.Equal(S.IDLE, motion.CurrState);
@@ -130,7 +130,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job18_PlayerCollectsBouncesLandsPoundsBoxAndEnemyAndDiesOnContact()
+	public void PlayerCollectsBouncesLandsPoundsBoxAndEnemyAndDiesOnContact()
 	{
 		GameObject underFeet = null, cherry = null, golden = null, spring = null, box = null, mushroom = null;
 		Play("Stage_1_1", () =>
@@ -191,7 +191,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job19_EnemiesAndPlatformsDoTheirRoundsAndRestartResetsThem()
+	public void EnemiesAndPlatformsDoTheirRoundsAndRestartResetsThem()
 	{
 		GameObject crow = null, snake = null, mushroom = null, across = null, up = null;
 		Play("Stage_1_1", () =>
@@ -251,7 +251,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job20_LastEssentialFruitEndsTheStageAndItsRecordKeepsTheBest()
+	public void LastEssentialFruitEndsTheStageAndItsRecordKeepsTheBest()
 	{
 		Play("Stage_1_1", () =>
 		{
@@ -301,7 +301,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job21_PauseGameOverRestartNextAndBackToTheMenus()
+	public void PauseGameOverRestartNextAndBackToTheMenus()
 	{
 		GameObject box = null;
 		Play("Stage_1_1", () =>
@@ -400,7 +400,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job22_TutorialTriggerShowsThePromptUntilStopPauseOrFiveSeconds()
+	public void TutorialTriggerShowsThePromptUntilStopPauseOrFiveSeconds()
 	{
 		TutorialManager tutorial = null;
 		Play("Stage_1_1", () => tutorial = StageScene.Tutorial(-52, -42, 60).GetComponent<TutorialManager>());
@@ -439,7 +439,7 @@ public class PlayTests : StageHost
 	}
 
 	[Fact]
-	public void Job23_HudShowsStageAndSensitivityDebugLinesLastRectAndTimer()
+	public void HudShowsStageAndSensitivityDebugLinesLastRectAndTimer()
 	{
 		Play("Stage_2_3", null);
 		Assert.Equal(new[] { "2-3", "1" }, GUI.Labels);

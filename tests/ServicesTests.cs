@@ -1,4 +1,4 @@
-// Jobs 25-29: the services (social pages, ads, OpenFeint, lite icon) and the stage record.
+// The services (social pages, ads, OpenFeint, lite icon) and the stage record.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +6,7 @@ using Xunit;
 public class ServicesTests : StageHost
 {
 	[Fact]
-	public void Job24_SeventhCherryAndTwoSnakeHitsUnlockAchievements()
+	public void SeventhCherryAndTwoSnakeHitsUnlockAchievements()
 	{
 		// Space held: the player jumps and glides along one arc, through seven cherries (an eighth,
 		// off the arc, keeps the stage going) and onto a snake; after the restart it flies it again.
@@ -31,7 +31,7 @@ public class ServicesTests : StageHost
 	}
 
 	[Fact]
-	public void Job25_ShareAndFollowOpenTheSocialPages()
+	public void ShareAndFollowOpenTheSocialPages()
 	{
 		Boot();
 		StateManagerGame.totalGoldenFruitsCollected = 37;
@@ -61,7 +61,7 @@ public class ServicesTests : StageHost
 	}
 
 	[Fact]
-	public void Job26_AdsFollowTheGameStateOnAndroid()
+	public void AdsFollowTheGameStateOnAndroid()
 	{
 		// With no activity, nothing is an instance of the ad activity: no call, no banner.
 		Application.platform = RuntimePlatform.Android;
@@ -98,7 +98,7 @@ public class ServicesTests : StageHost
 	}
 
 	[Fact]
-	public void Job27_OpenFeintButtonAndTestScreenReachTheService()
+	public void OpenFeintButtonAndTestScreenReachTheService()
 	{
 		BootScene.Button("OpenFeintButton", "OnOpenFeint");
 		Boot();
@@ -116,7 +116,7 @@ public class ServicesTests : StageHost
 	}
 
 	[Fact]
-	public void Job28_LiteVersionIconOpensTheFullVersionOnIPhone()
+	public void LiteVersionIconOpensTheFullVersionOnIPhone()
 	{
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		Boot();
@@ -133,7 +133,7 @@ public class ServicesTests : StageHost
 	}
 
 	[Fact]
-	public void Job29_StageKeepsTheValuesGiven()
+	public void StageKeepsTheValuesGiven()
 	{
 		Stage stage = new Stage();
 		stage.StoreStageData(false, 3, "Stage_2_4");
