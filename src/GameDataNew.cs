@@ -151,10 +151,10 @@ public class GameDataNew
 				}
 			}
 			// Runs after the loop, so it sees every scalar key whatever its order in the JSON.
-			GameObject tempObj = GameObject.Find("StateManagerGame");
-			if(null !=tempObj)
+			GameObject stateManagerGameRef = GameObject.Find("StateManagerGame");
+			if(null != stateManagerGameRef)
 			{
-				StateManagerGame sManager = tempObj.GetComponent("StateManagerGame") as StateManagerGame;
+				StateManagerGame sManager = stateManagerGameRef.GetComponent("StateManagerGame") as StateManagerGame;
 				sManager.lastPlayedStage = gameObj.lastPlayedStage;
 				// The fruit total goes to a static field, while the other two values go to the
 				// found instance.

@@ -135,13 +135,13 @@ public class LevelData
 			break;
 		}
 		
-		GameObject tempObj = GameObject.Find("LevelDataHandler");
-		if(null != tempObj)
+		GameObject levelDataHandlerRef = GameObject.Find("LevelDataHandler");
+		if(null != levelDataHandlerRef)
 		{
-			LevelDataHandler outVar = tempObj.GetComponent("LevelDataHandler") as LevelDataHandler;
+			LevelDataHandler levelDataHandler = levelDataHandlerRef.GetComponent("LevelDataHandler") as LevelDataHandler;
 			if(null != levelObj)
 			{	
-				outVar.storeDatainObjects(levelObj);
+				levelDataHandler.storeDatainObjects(levelObj);
 			}
 			else
 			{
